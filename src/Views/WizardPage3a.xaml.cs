@@ -1,0 +1,24 @@
+namespace CASRecolor.Views
+{
+    using System.Windows;
+    using System.Windows.Controls;
+    using S3ToolKit.Utils.Logging;
+    using CASRecolor.ViewModel;
+    using CASRecolor.Model;
+
+    /// <summary>
+    /// Interaction logic for WizardPage3a.xaml
+    /// </summary>
+    public partial class WizardPage3a : UserControl
+    {
+        public WizardPage3a()
+        {
+            InitializeComponent();
+        }
+
+        private void Button_Click_2(object sender, RoutedEventArgs e)
+        {
+
+        }
+    }
+}
