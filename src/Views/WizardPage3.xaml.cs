@@ -4,7 +4,6 @@ namespace CASRecolor.Views
     using System.Windows.Controls;
     using S3ToolKit.Utils.Logging;
     using CASRecolor.ViewModel;
-    using CASRecolor.Model;
     using System.Reflection;
 
     /// <summary>

@@ -4,7 +4,6 @@ namespace CASRecolor.Views
     using System.Windows.Controls;
     using S3ToolKit.Utils.Logging;
     using CASRecolor.ViewModel;
-    using CASRecolor.Model;
 
     /// <summary>
     /// Interaction logic for WizardPage3a.xaml
@@ -18,7 +17,7 @@ namespace CASRecolor.Views
 
         private void Button_Click_2(object sender, RoutedEventArgs e)
         {
-
+            ((MainViewModel)DataContext).Save_As();
         }
     }
 }

@@ -1167,6 +1167,7 @@ namespace CASRecolor.ViewModel
 
                 SelectedTexture = new ResourceRLE2(GetResource(DiffuseKey));
                 Stream texture = SelectedTexture.ToDDS();
+                texture.Position = 128;
                 byte[] image2 = Microsoft.Xna.Framework.Graphics.DxtUtil.DecompressDxt5(texture, SelectedTexture.Width, SelectedTexture.Height);
                 for (int i = 0; i < image2.Length; i += 4)
                 {
