@@ -1,7 +1,11 @@
 namespace SimsLib.Tests
 {
+    using System;
+    using System.Diagnostics;
+    using System.IO;
     using CASRecolor.ViewModel;
     using S3ToolKit.Utils;
+    using S3ToolKit.Utils.Logging;
     using Xunit;
 
     public class UtilsTests
@@ -10,6 +14,21 @@ namespace SimsLib.Tests
         public void FNV64HashesTheLowerCasedName()
         {
             Assert.Equal(0x11ABFB4DC61FE20DUL, FNV.FNV64("MyName:MyRecolor_Diffuse"));
+        }
+
+        [Fact]
+        public void LoggerWritesToTraceWithItsNameOnceEnabled()
+        {
+            StringWriter Output = new StringWriter();
+            TextWriterTraceListener Listener = new TextWriterTraceListener(Output);
+            Trace.Listeners.Add(Listener);
+            ILog Log = LogManager.GetLogger("Test");
+            Log.Debug("before");
+            LogManager.Enable();
+            Log.Debug("after");
+            Trace.Listeners.Remove(Listener);
+
+            Assert.Equal("Test: after" + Environment.NewLine, Output.ToString());
         }
 
         [Fact]
