@@ -59,22 +59,16 @@ namespace S3ToolKit.GameFiles.Package
                 using (FileStream File = new FileStream(PackagePath, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     File.Position = Position;
-                    int Count = 0;
-                    while (Count < StoredSize)
-                    {
-                        int Read = File.Read(Stored, Count, StoredSize - Count);
-                        if (Read == 0)
-                        {
-                            throw new EndOfStreamException("Resource data runs past the end of " + PackagePath);
-                        }
-                        Count += Read;
-                    }
+                    ReadAll(File, Stored);
                 }
             }
             return Stored;
         }
 
-        private byte[] GetData()
+        /// <summary>
+        /// The uncompressed bytes, shared: callers only read them
+        /// </summary>
+        internal byte[] GetData()
         {
             byte[] Data = GetStored();
             if (CompressionValue == Uncompressed)
@@ -89,18 +83,23 @@ namespace S3ToolKit.GameFiles.Package
             byte[] Output = new byte[DecompressedSize];
             using (DeflateStream Inflater = new DeflateStream(new MemoryStream(Data, 2, Data.Length - 2), CompressionMode.Decompress))
             {
-                int Count = 0;
-                while (Count < Output.Length)
-                {
-                    int Read = Inflater.Read(Output, Count, Output.Length - Count);
-                    if (Read == 0)
-                    {
-                        throw new InvalidDataException("Compressed resource ends early");
-                    }
-                    Count += Read;
-                }
+                ReadAll(Inflater, Output);
             }
             return Output;
+        }
+
+        private static void ReadAll(Stream Source, byte[] Buffer)
+        {
+            int Count = 0;
+            while (Count < Buffer.Length)
+            {
+                int Read = Source.Read(Buffer, Count, Buffer.Length - Count);
+                if (Read == 0)
+                {
+                    throw new EndOfStreamException("Resource data ends early");
+                }
+                Count += Read;
+            }
         }
 
         /// <summary>

@@ -121,7 +121,7 @@ namespace S3ToolKit.GameFiles.Resource4
 
         private void Parse()
         {
-            Raw = ((MemoryStream)GetStream(false)).ToArray();
+            Raw = GetData();
             MemoryStream Data = new MemoryStream(Raw);
             BinaryReader Reader = new BinaryReader(Data, Encoding.BigEndianUnicode);
             List<int> Found = new List<int>();
@@ -266,7 +266,8 @@ namespace S3ToolKit.GameFiles.Resource4
             }
             Writer.Write(Raw, Last, Raw.Length - Last);
 
-            ChangeStream(new MemoryStream(Output.ToArray()));
+            Output.Position = 0;
+            ChangeStream(Output);
             Parse();
         }
     }

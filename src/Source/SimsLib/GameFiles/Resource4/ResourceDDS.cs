@@ -21,7 +21,7 @@ namespace S3ToolKit.GameFiles.Resource4
 
         public ResourceDDS(ResourceEntry Entry)
         {
-            Data = ((MemoryStream)Entry.GetStream(false)).ToArray();
+            Data = Entry.GetData();
             Height = BitConverter.ToInt32(Data, 12);
             Width = BitConverter.ToInt32(Data, 16);
         }

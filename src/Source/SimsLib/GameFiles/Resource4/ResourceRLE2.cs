@@ -22,7 +22,7 @@ namespace S3ToolKit.GameFiles.Resource4
 
         public ResourceRLE2(ResourceEntry Entry)
         {
-            Data = ((MemoryStream)Entry.GetStream(false)).ToArray();
+            Data = Entry.GetData();
             if (BitConverter.ToUInt32(Data, 0) != DXT5 || BitConverter.ToUInt32(Data, 4) != RLE2)
             {
                 throw new NotSupportedException("Only DXT5 RLE2 textures are supported");
