@@ -1503,6 +1503,7 @@ namespace CASRecolor.ViewModel
             UniqueName = CreatorName + "_" + SelectedItem.Name;
 
             HasImageSwatch = (NewItem.VariantThumbKey.Value != TGI_Key.Invalid);
+            ReplaceSwatch = false;
             
             RaisePropertyChanged("NewItem");
 
@@ -1982,7 +1983,7 @@ namespace CASRecolor.ViewModel
                     return;
                 }
                 RaisePropertyChanging("CurrentFlag");
-                RaisePropertyChanging("HasCurrentflag");
+                RaisePropertyChanging("HasCurrentFlag");
                 RaisePropertyChanging("CategoryEntries");
                 RaisePropertyChanging("ValueEntries");
                 _CurrentFlag = value;
