@@ -2055,7 +2055,7 @@ namespace CASRecolor.ViewModel
             {
                 if (CurrentFlag != null)
                 {
-                    return CurrentFlag.Getvalue();
+                    return CurrentFlag.GetValue();
                 }
                 return 0;
             }

@@ -46,7 +46,7 @@ namespace CASRecolor.ViewModel
             ProcessValue();
         }
 
-        public ushort Getvalue()
+        public ushort GetValue()
         {
             return tagValue;
         }
