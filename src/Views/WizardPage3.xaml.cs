@@ -23,33 +23,33 @@ namespace CASRecolor.Views
         {
             InitializeComponent();
         }
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void AddSwatch_Click(object sender, RoutedEventArgs e)
         {
             Vm.AddSwatch();
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void RemoveSwatch_Click(object sender, RoutedEventArgs e)
         {
             Vm.RemoveSwatch();
         }
 
-        private void Button_Click_2(object sender, RoutedEventArgs e)
+        private void SaveAs_Click(object sender, RoutedEventArgs e)
         {
             Vm.Save_As();
         }
 
-        private void Button_Click_3(object sender, RoutedEventArgs e)
+        private void Flags_Click(object sender, RoutedEventArgs e)
         {
             FlagsWindow fw = new FlagsWindow();
             fw.DataContext = DataContext;
 
             Vm.SetupFlags(Vm.NewItem);
-            bool? newValue = fw.ShowDialog();
-            if (newValue == null)
+            bool? result = fw.ShowDialog();
+            if (result == null)
             {
                 Vm.RevertFlagChanges();
             }
-            else if (newValue.Value)
+            else if (result.Value)
             {
                 Vm.ApplyFlagChanges();
             }

@@ -15,7 +15,7 @@ namespace CASRecolor.Views
             InitializeComponent();
         }
 
-        private void Button_Click_2(object sender, RoutedEventArgs e)
+        private void SaveAs_Click(object sender, RoutedEventArgs e)
         {
             ((MainViewModel)DataContext).Save_As();
         }
