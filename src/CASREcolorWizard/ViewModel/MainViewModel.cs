@@ -1133,8 +1133,7 @@ namespace CASRecolor.ViewModel
                     for (int i = 0; i < image.Length; i += 4)
                     {
                         byte tmp = image[i];
-                        byte tmp2 = image[i + 2];
-                        image[i] = tmp2;
+                        image[i] = image[i + 2];
                         image[i + 2] = tmp;
                     }
                     SwatchImage = BitmapSource.Create(swatch.Width, swatch.Height, 300, 300, PixelFormats.Bgra32, null, image, (swatch.Width) * 4);
@@ -1172,8 +1171,7 @@ namespace CASRecolor.ViewModel
                 for (int i = 0; i < image2.Length; i += 4)
                 {
                     byte tmp = image2[i];
-                    byte tmp2 = image2[i + 2];
-                    image2[i] = tmp2;
+                    image2[i] = image2[i + 2];
                     image2[i + 2] = tmp;
                 }
                 SelectedImage = BitmapSource.Create(SelectedTexture.Width, SelectedTexture.Height, 300, 300, PixelFormats.Bgra32, null, image2, (SelectedTexture.Width) * 4);
@@ -1363,7 +1361,7 @@ namespace CASRecolor.ViewModel
                     MemoryStream ms = new MemoryStream(File.ReadAllBytes("Images/default_swatch.dds"));
 
                     ResourceEntry newRes = new ResourceEntry(ms, curKey);
-                    newRes.Compress(0x5A42);
+                    newRes.Compress(ResourceEntry.ZLib);
                     Output.AddResource(newRes);
                 }
                 else
@@ -1379,7 +1377,7 @@ namespace CASRecolor.ViewModel
             NewItem.Update();
 
             ResourceEntry CASP = new ResourceEntry(NewItem.GetStream(false), FinalKey);
-            CASP.Compress(0x5A42);
+            CASP.Compress(ResourceEntry.ZLib);
             Output.AddResource(CASP);
 
             Output.Close();
@@ -1408,7 +1406,7 @@ namespace CASRecolor.ViewModel
             for (int i = 0; i < _OrigItem.keyTable.Data.Count; i++)
             {
                 TGI_Key curKey = _OrigItem.keyTable.Data[i];
-                if (curKey.Type == 11720834) //DDS Images
+                if (curKey.Type == 0xB2D882) //DDS Images
                 {
                     Item = GetResource(curKey);
 
@@ -1423,7 +1421,7 @@ namespace CASRecolor.ViewModel
 
                     NewEntry = new ResourceEntry(Item.GetStream(false), OrigKey);
                     NewEntry.ChangeStream(new ResourceDDS(Item).ToDDS());
-                    NewEntry.Compress(0x5A42);
+                    NewEntry.Compress(ResourceEntry.ZLib);
                     Output.AddResource(NewEntry);
                     NewItem.keyTable.Data[i] = OrigKey;
                 }
@@ -1441,7 +1439,7 @@ namespace CASRecolor.ViewModel
                     }
 
                     NewEntry = new ResourceEntry(Item.GetStream(false), OrigKey);
-                    NewEntry.Compress(0x5A42);
+                    NewEntry.Compress(ResourceEntry.ZLib);
                     Output.AddResource(NewEntry);
                     NewItem.keyTable.Data[i] = OrigKey;
                 }
@@ -1459,7 +1457,7 @@ namespace CASRecolor.ViewModel
                     }
 
                     NewEntry = new ResourceEntry(Item.GetStream(false), OrigKey);
-                    NewEntry.Compress(0x5A42);
+                    NewEntry.Compress(ResourceEntry.ZLib);
                     Output.AddResource(NewEntry);
                     NewItem.keyTable.Data[i] = OrigKey;
                 }
@@ -1473,7 +1471,7 @@ namespace CASRecolor.ViewModel
             NewItem.Update();
 
             NewEntry = new ResourceEntry(NewItem.GetStream(false), FinalKey);
-            NewEntry.Compress(0x5A42);
+            NewEntry.Compress(ResourceEntry.ZLib);
             Output.AddResource(NewEntry);
 
             Output.Close();
@@ -1613,8 +1611,7 @@ namespace CASRecolor.ViewModel
             for (int i = 0; i < output.Length; i += 4)
             {
                 byte tmp = output[i];
-                byte tmp2 = output[i + 2];
-                output[i] = tmp2;
+                output[i] = output[i + 2];
                 output[i + 2] = tmp;
             }
 
@@ -1882,11 +1879,7 @@ namespace CASRecolor.ViewModel
 
         private uint DecodeColor(Color source)
         {
-            uint tmp = 0;
-
-            tmp = (uint)((source.A << 24) + (source.R << 16) + (source.G << 8) + source.B);
-
-            return tmp;
+            return (uint)((source.A << 24) + (source.R << 16) + (source.G << 8) + source.B);
         }
 
         public Color Color1
